@@ -42,7 +42,7 @@ namespace Helper
                     throw new IOException("The zip entry '" + ze.FileName + "' resolves outside the output directory.");
                 }
                 var filePath = Path.Combine(baseDir, ze.FileName);
-                filePath = filePath.Replace('/', '\\');
+                filePath = filePath.Replace('/', Path.DirectorySeparatorChar);
                 if (File.Exists(filePath))
                 {
                     if (showOverwrite && MessageBoxUtil.GetDialogResult("que_overwrite", ze.FileName) == System.Windows.Forms.DialogResult.No)
@@ -337,7 +337,7 @@ namespace Helper
             {
                 root += Path.DirectorySeparatorChar;
             }
-            string target = Path.GetFullPath(Path.Combine(root, entryName.Replace('/', '\\')));
+            string target = Path.GetFullPath(Path.Combine(root, entryName.Replace('/', Path.DirectorySeparatorChar)));
             return target.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
 

@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using System.IO;
+using Xunit;
+
+namespace Helper.Tests
+{
+    public class BuildTests
+    {
+        public static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        [Fact]
+        public void GetMonthListGivesTwelveMonths()
+        {
+            var months = ToolHelper.getMonthList();
+            Assert.Equal(12, months.Count);
+            Assert.Equal("Jan", months[0].Text);
+            Assert.Equal("1", months[0].Value);
+        }
+
+        [Fact]
+        public void TrimXMLFileRemovesParseFormatsBlocks()
+        {
+            string xml = "<a><ParseFormats>x</ParseFormats><b/><ParseFormats><y/></ParseFormats></a>";
+            Assert.Equal("<a><b/></a>", TextHelper.TrimXMLFile(xml));
+        }
+
+        [Fact]
+        public void GetDataSetReadsTableLibFromPasswordZip()
+        {
+            string folder = NewFolder();
+            var dataSet = new DataSet();
+            var table = dataSet.Tables.Add("T");
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("one");
+            table.Rows.Add("two");
+            string libPath = Path.Combine(folder, DataHelper.TableLibFileName);
+            File.WriteAllText(libPath, DataHelper.GetJsonDataSet(dataSet));
+            string zipPath = Path.Combine(folder, "lib.zip");
+            DataHelper.CreateZipFile(libPath, zipPath, "secret");
+
+            var result = DataHelper.GetDataSet(zipPath, DataHelper.TableLibFileName, "secret", Path.Combine(folder, "out"));
+
+            Assert.Equal(new object[] { "one", "two" }, new[] { result.Tables["T"].Rows[0][0], result.Tables["T"].Rows[1][0] });
+        }
+
+        [Fact]
+        public void GetInputDictionaryLogsMissingFile()
+        {
+            var dic = TextHelper.GetInputDictionary(@"C:\missing.txt", out string errorCode);
+
+            Assert.Empty(dic);
+            Assert.Equal("err_noinputfile", errorCode);
+            Assert.Contains("err_noinputfile", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ErrorLog.txt")));
+        }
+    }
+}
