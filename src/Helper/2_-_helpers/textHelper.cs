@@ -100,7 +100,7 @@ namespace Helper
                     stPrefix += st[0];
                     if (st.Length == 1)
                     {
-                        return (stPrefix + st[0]);
+                        return stPrefix;
                     }
                     else
                     {
