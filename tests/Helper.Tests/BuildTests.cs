@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Helper.Tests
@@ -15,12 +16,22 @@ namespace Helper.Tests
         }
 
         [Fact]
-        public void GetMonthListGivesTwelveMonths()
+        public void CalendarLists()
         {
             var months = ToolHelper.getMonthList();
             Assert.Equal(12, months.Count);
             Assert.Equal("Jan", months[0].Text);
             Assert.Equal("1", months[0].Value);
+
+            ToolHelper.ObtainMonthList(2024, out var monthNames, out var monthStarts, out var monthEnds);
+            Assert.Equal(new DateTime(2024, 2, 29), monthEnds[1]);
+            ToolHelper.ObtainQuarterList(2024, out var quarterNames, out var quarterStarts, out var quarterEnds);
+            Assert.Equal(new DateTime(2024, 4, 1), quarterStarts[1]);
+            Assert.Equal(new DateTime(2024, 6, 30), quarterEnds[1]);
+            var yearMonths = ToolHelper.ObtainYearMonthList(new DateTime(2023, 11, 5), new DateTime(2025, 2, 1));
+            Assert.Equal(16, yearMonths.Count);
+            Assert.Equal(Tuple.Create(2024, 1), yearMonths[2]);
+            Assert.Equal(Tuple.Create(2025, 2), yearMonths.Last());
         }
 
         [Fact]
