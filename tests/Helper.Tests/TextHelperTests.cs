@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Helper.Tests
 {
+    [Collection("ErrorLog")]
     public class TextHelperTests
     {
         [Fact]
