@@ -184,8 +184,8 @@ namespace Helper
                     using (FileStream fs = File.Open(stFilePath, FileMode.Open))
                     {
                         fs.Seek(0, SeekOrigin.Begin); //Move the Pointer to 0
-                        zip.UpdateEntry(zipFileEntry, fs);
                         zip.Password = passCode;
+                        zip.UpdateEntry(zipFileEntry, fs);
                         zip.Save();
                     }
                 }
@@ -201,8 +201,8 @@ namespace Helper
             using (ZipFile zip = new ZipFile(zipFilePath))
             {
                 fs.Seek(0, SeekOrigin.Begin); //Move the Pointer to 0
-                zip.UpdateEntry(zipFileEntry, fs);
                 zip.Password = passCode;
+                zip.UpdateEntry(zipFileEntry, fs);
                 zip.Save();
             }
         }

@@ -114,6 +114,14 @@ namespace Helper.Tests
             ZipHelper.DeleteFile(zipPath, ZipHelper.FileExist("sub/n.txt", zipPath), null);
             ZipHelper.DeleteFile(zipPath, new List<ZipEntry> { ZipHelper.FileExist("a.txt", zipPath), ZipHelper.FileExist("n.txt", zipPath) }, null);
             Assert.Equal(new[] { "sub/b.txt", "sub/deep/c.txt" }, ZipHelper.getZipEntryStringList(zipPath).OrderBy(n => n));
+
+            ZipHelper.updateZipFileEntry(zipPath, "sub/b.txt", newFile, "pw", false);
+            ZipHelper.updateZipFileEntry(zipPath, "sub/deep/c.txt", new MemoryStream(Encoding.UTF8.GetBytes("s")), "pw");
+            using (var zip = ZipFile.Read(zipPath))
+            {
+                Assert.True(zip["sub/b.txt"].UsesEncryption && zip["sub/deep/c.txt"].UsesEncryption);
+            }
+            Assert.Equal("s", File.ReadAllText(ZipHelper.ExtractFile(zipPath, "sub/deep/c.txt", "pw", Path.Combine(folder, "3"))));
         }
     }
 }
