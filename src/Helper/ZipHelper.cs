@@ -154,6 +154,10 @@ namespace Helper
                     ZipEntry ze = zip[zipFileEntry];
 
                     Stream stream = GetContentStream(zip, zipFileEntry, passCode);
+                    if (stream == null)
+                    {
+                        continue;
+                    }
                     string fileName = Path.GetFileName(zipFileEntry);
 
                     string outputFilePath = Path.Combine(outputDirectory, fileName);

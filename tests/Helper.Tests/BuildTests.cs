@@ -59,6 +59,8 @@ namespace Helper.Tests
             var result = DataHelper.GetDataSet(zipPath, DataHelper.TableLibFileName, "secret", Path.Combine(folder, "out"));
 
             Assert.Equal(new object[] { "one", "two" }, new[] { result.Tables["T"].Rows[0][0], result.Tables["T"].Rows[1][0] });
+            Assert.Null(DataHelper.GetDataSet(zipPath, DataHelper.TableLibFileName, "wrong", Path.Combine(folder, "bad")));
+            Assert.False(File.Exists(Path.Combine(folder, "bad", DataHelper.TableLibFileName)));
         }
 
         [Fact]
