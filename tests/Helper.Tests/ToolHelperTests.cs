@@ -28,10 +28,10 @@ namespace Helper.Tests
             ToolHelper.ChangeFileExtenion(toolCopy, ".bak");
             Assert.Equal(new[] { "a.bak", "a_1.bak" }, Directory.GetFiles(toolCopy).Select(Path.GetFileName).OrderBy(n => n));
 
-            Assert.True(ToolHelper.FileInUsed(Path.Combine(toolCopy, "a.bak")));
+            Assert.False(ToolHelper.FileInUsed(Path.Combine(toolCopy, "a.bak")));
             using (File.Open(Path.Combine(toolCopy, "a.bak"), FileMode.Open, FileAccess.Read, FileShare.None))
             {
-                Assert.False(ToolHelper.FileInUsed(Path.Combine(toolCopy, "a.bak")));
+                Assert.True(ToolHelper.FileInUsed(Path.Combine(toolCopy, "a.bak")));
             }
 
             ToolHelper.ClearDirectory(toolCopy);

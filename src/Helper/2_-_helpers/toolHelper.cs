@@ -115,11 +115,11 @@ namespace Helper
             {
                 FileStream inUse = File.Open(stFilePath, FileMode.Open, FileAccess.Read, FileShare.None);
                 inUse.Close();
-                return true;
+                return false;
             }
             catch (Exception)
             {
-                return false;
+                return true;
             }
         }
 
