@@ -72,6 +72,8 @@ namespace Helper.Tests
             Assert.Equal("1230", XMath.ToSignificantDigits(1234.5678, 3));
             Assert.Equal("0.0120", XMath.ToSignificantDigits(0.012, 3));
             Assert.Equal("0", XMath.ToSignificantDigits(0.00001, 3));
+            Assert.Equal("-0.0120", XMath.ToSignificantDigits(-0.012, 3));
+            Assert.Equal("1235", XMath.ToSignificantDigits(1234.5678, 4));
             Assert.True(epsilon.IsZero(0.00001));
             Assert.True(epsilon.AreEqual(1.0, 1.00001));
             Assert.True(epsilon.GreaterEqual(1.0, 1.00001));

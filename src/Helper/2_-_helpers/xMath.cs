@@ -21,16 +21,16 @@ namespace Helper
                         .ToString("F" + 99.ToString()); string
             // remove trailing zeros
             afterDot = rounded_string.TrimEnd(new char[] { '0' }); string
-            // remove DOT
+            // remove DOT and sign
             beforeDot = afterDot.Replace(DOT, "")
-                        .TrimStart(new char[] { '0' });
+                        .TrimStart(new char[] { '-', '0' });
             // if there were not enough numbers
             // add zeros at the end
             if (significant_digits > beforeDot.Length)
             {
                 afterDot += new string('0', significant_digits - beforeDot.Length);
             }
-            else if ((significant_digits < beforeDot.Length) &&
+            else if ((significant_digits <= beforeDot.Length) &&
                      afterDot.EndsWith(DOT))
             {
                 afterDot = afterDot.Substring(0, afterDot.Length - 1);
