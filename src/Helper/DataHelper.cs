@@ -808,6 +808,7 @@ namespace Helper
             }
             else
             {
+                s = s.PadRight(14, '0');
                 int hour = 0;
                 int.TryParse(s.Substring(8, 2), out hour);
                 int minute = 0;

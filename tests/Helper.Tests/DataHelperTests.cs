@@ -126,6 +126,7 @@ namespace Helper.Tests
             Assert.Equal("20240102 030405", DataHelper.GetDATETIME_Naming(dt));
             Assert.Equal(dt, DataHelper.GetDateTime(DataHelper.GetDATETIME_Naming(dt)));
             Assert.Equal(dt.Date, DataHelper.GetDateTime("2024-01-02"));
+            Assert.Equal(dt.AddSeconds(-5), DataHelper.GetDateTime("2024-01-02 03:04"));
             Assert.Equal(dt.Date, DataHelper.GetDate(DataHelper.GetSQLDATETIME(dt)));
         }
 
