@@ -6,8 +6,7 @@ namespace Helper
     {
         public static double ConvertRad(double angleD)
         {
-            var angleR = angleD * Math.PI / 180;
-            return (angleR);
+            return angleD * Math.PI / 180;
         }
 
         public static string ToSignificantDigits(double value, int significant_digits)
@@ -18,24 +17,24 @@ namespace Helper
             // first round to (number preceding DOT) + (significant_digits)
             var rounded_string = System.Convert.ToDouble(
                         string.Format("{0:G" + significant_digits.ToString() + "}", value))
-                        .ToString("F" + 99.ToString()); string
+                        .ToString("F99");
             // remove trailing zeros
-            afterDot = rounded_string.TrimEnd(new char[] { '0' }); string
+            string trimmed_string = rounded_string.TrimEnd(new char[] { '0' });
             // remove DOT and sign
-            beforeDot = afterDot.Replace(DOT, "")
+            string digits = trimmed_string.Replace(DOT, "")
                         .TrimStart(new char[] { '-', '0' });
             // if there were not enough numbers
             // add zeros at the end
-            if (significant_digits > beforeDot.Length)
+            if (significant_digits > digits.Length)
             {
-                afterDot += new string('0', significant_digits - beforeDot.Length);
+                trimmed_string += new string('0', significant_digits - digits.Length);
             }
-            else if ((significant_digits <= beforeDot.Length) &&
-                     afterDot.EndsWith(DOT))
+            else if ((significant_digits <= digits.Length) &&
+                     trimmed_string.EndsWith(DOT))
             {
-                afterDot = afterDot.Substring(0, afterDot.Length - 1);
+                trimmed_string = trimmed_string.Substring(0, trimmed_string.Length - 1);
             }
-            return afterDot;
+            return trimmed_string;
         }
     }
 }
