@@ -306,8 +306,7 @@ namespace Helper
         /// <returns></returns>
         public static DataTable GetSortedTable(DataTable dt, string colName, bool isAsc = true)
         {
-            string sort = colName;
-            string sortSt = isAsc ? sort + " ASC" : sort + " DESC" + "    ";
+            string sortSt = isAsc ? colName + " ASC" : colName + " DESC";
             dt.DefaultView.Sort = sortSt;
             dt = dt.DefaultView.ToTable();
             return dt;
@@ -367,9 +366,9 @@ namespace Helper
             if (dt.Rows.Count == 1)
             {
                 bool isRemove = true;
-                foreach (var col in dt.Columns)
+                foreach (DataColumn col in dt.Columns)
                 {
-                    string colName = ((DataColumn)col).ColumnName;
+                    string colName = col.ColumnName;
                     if (dt.Rows[0][colName] != DBNull.Value)
                     {
                         isRemove = false;
@@ -390,9 +389,9 @@ namespace Helper
         /// <param name="dataSet"></param>
         public static void VerifyDataSet(DataSet dataSet)
         {
-            foreach (var dataTable in dataSet.Tables)
+            foreach (DataTable dataTable in dataSet.Tables)
             {
-                VerifyTable((DataTable)dataTable);
+                VerifyTable(dataTable);
             }
         }
 

@@ -115,7 +115,7 @@ namespace Helper
             double dtotalValue = 0.0;
             var stContent = stFull.Split('|').ToList(); // Split text by '|'
             // filter list
-            stContent = stContent.FindAll(obj => obj.StartsWith(stTag) && obj.Contains('=')).ToList();
+            stContent = stContent.FindAll(obj => obj.StartsWith(stTag) && obj.Contains('='));
             for (int i = 0; i < stContent.Count; i++)
             {
                 var curTxt = stContent[i];
@@ -150,12 +150,12 @@ namespace Helper
 
         public static List<string> convertStList(List<int> IList)
         {
-            return IList.Select(obj => obj.ToString()).ToList().Select(obj => obj.Trim()).ToList();
+            return IList.Select(obj => obj.ToString()).Select(obj => obj.Trim()).ToList();
         }
 
         public static List<string> convertStList(string list)
         {
-            return list.Split(',').ToList().Select(obj => obj.Trim()).ToList(); // trim leading and trailling whitespaces
+            return list.Split(',').Select(obj => obj.Trim()).ToList(); // trim leading and trailling whitespaces
         }
 
         public static List<List<string>> convertStListEx(string list)
@@ -268,7 +268,6 @@ namespace Helper
 
         public static Dictionary<string, string> GetInputDictionary(Stream fileStream)
         {
-            Dictionary<string, string> dicInput = new Dictionary<string, string>();
             var sr = new StreamReader(fileStream, Encoding.UTF8);
             List<string> lines = new List<string>();
             string st = string.Empty;

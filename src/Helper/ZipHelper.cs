@@ -23,7 +23,7 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                ErrorLogger myError = new ErrorLogger(ex);
+                new ErrorLogger(ex);
                 stream = null;
             }
             return stream;
@@ -105,7 +105,7 @@ namespace Helper
                 {
                     return entry.IsDirectory && entry.FileName.StartsWith(zipFolderEntryTemp)
                     && entry.FileName != zipFolderEntryTemp;
-                }).ToList();
+                });
             }
             return zeList;
         }
@@ -307,7 +307,7 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                ErrorLogger el = new ErrorLogger(ex);
+                new ErrorLogger(ex);
                 return null;
             }
             return zeList;
