@@ -514,11 +514,11 @@ namespace Helper
                         if (System.IO.Directory.Exists(source))
                         {
                             List<string> filenames = System.IO.Directory.GetFiles(source, "*" + ext).ToList();
-                            foreach (var filename in filenames)
+                            foreach (var filePath in filenames)
                             {
-                                string filenamex = System.IO.Path.GetFileName(filename);
-                                string target = System.IO.Path.Combine(dest, filenamex);
-                                System.IO.File.Copy(filename, target, true);
+                                string filename = System.IO.Path.GetFileName(filePath);
+                                string target = System.IO.Path.Combine(dest, filename);
+                                System.IO.File.Copy(filePath, target, true);
                             }
                         }
                     }
@@ -647,10 +647,10 @@ namespace Helper
                 {
                     for (int Idx = 0; Idx < dllFilenames.Count; Idx++)
                     {
-                        string x = dllFilenames[Idx];
-                        string filename = System.IO.Path.GetFileName(x);
+                        string sourceFileName = dllFilenames[Idx];
+                        string filename = System.IO.Path.GetFileName(sourceFileName);
                         string destFileName = System.IO.Path.Combine(dllDir, filename);
-                        System.IO.File.Copy(x, destFileName, true);
+                        System.IO.File.Copy(sourceFileName, destFileName, true);
                     }
                 }
 
@@ -659,13 +659,13 @@ namespace Helper
                     string dest = System.IO.Path.GetDirectoryName(dllDir);
                     for (int Idx = 0; Idx < exeFilenames.Count; Idx++)
                     {
-                        string x = exeFilenames[Idx];
-                        string filename = System.IO.Path.GetFileName(x);
+                        string sourceFileName = exeFilenames[Idx];
+                        string filename = System.IO.Path.GetFileName(sourceFileName);
                         string destFileName = System.IO.Path.Combine(dest, filename);
-                        System.IO.File.Copy(x, destFileName, true);
-                        if (System.IO.File.Exists(x))
+                        System.IO.File.Copy(sourceFileName, destFileName, true);
+                        if (System.IO.File.Exists(sourceFileName))
                         {
-                            System.IO.File.Delete(x);
+                            System.IO.File.Delete(sourceFileName);
                         }
                     }
                 }
